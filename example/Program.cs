@@ -160,8 +160,8 @@ public class Scene
         GameObject[] toggled = { s.AstoriaSign, s.TheDallesSign, s.AstoriaCircle, s.TheDallesCircle, s.DistanceArrow, s.RainSheet1, s.RainSheet2, s.RainSheet3, s.MapShadows, s.theMap, s.ControlMenu, s.TextMenu, s.ColorMenu, s.ColorLabels, s.theSet };
         return string.Join("\n",
             "time " + Number(Time.time) + "  clock " + s.timeText.text + "  bar " + Number(bar.width) + "x" + Number(bar.height),
-            "title " + Caption(s.centerTitle, s.TitleObject),
-            "text  " + Caption(s.centerText, s.TextObject),
+            "title " + CaptionLine(s.centerTitle, s.TitleObject),
+            "text  " + CaptionLine(s.centerText, s.TextObject),
             "model at " + Position(s.theModel.transform.position) + " rotation (" + string.Join(", ", new[] { rotation.x, rotation.y, rotation.z, rotation.w }.Select(Number)) + ")",
             "storm at " + Position(s.StormSystem.transform.localPosition) + "  cloud " + Number(s.RainCloud.transform.localScale.x) + "  panel at " + Position(s.TextPanel.transform.localPosition),
             "shown: " + string.Join(" ", toggled.Where(gameObject => gameObject.activeSelf).Select(gameObject => gameObject.name)),
@@ -175,7 +175,7 @@ public class Scene
 
     private static string Colour(Text r, Text g, Text b) => r.text + " " + g.text + " " + b.text;
 
-    private static string Caption(Text caption, GameObject gameObject) =>
+    private static string CaptionLine(Text caption, GameObject gameObject) =>
         "\"" + caption.text.Replace("\n", "\\n") + "\" size " + caption.fontSize + " colour " + caption.color.r.ToString("X2") + caption.color.g.ToString("X2") + caption.color.b.ToString("X2") + " at " + Position(gameObject.transform.localPosition);
 
     private string Enabled<T>() where T : Behaviour
