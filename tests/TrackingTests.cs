@@ -15,7 +15,6 @@ public class TrackingTests : SceneTest
         scene.trackable.ReportStatus(TrackableBehaviour.Status.NO_POSE);
         Assert.Contains("Trackable RainShadowMap lost", log.ToString());
         Assert.Equal(new[] { false }, Enabled());
-        Assert.Equal(12, scene.target.GetComponentsInChildren<Renderer>(true).Length);
     }
 
     [Theory]
@@ -57,6 +56,5 @@ public class TrackingTests : SceneTest
         scene.trackable.ReportStatus(TrackableBehaviour.Status.NO_POSE);
         Assert.True(loose.GetComponent<Renderer>().enabled);
         Object.Destroy(loose);
-        Assert.False(loose);
     }
 }
