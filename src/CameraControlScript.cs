@@ -462,30 +462,22 @@ public class CameraControlScript : MonoBehaviour {
 
     public void titleShrink()
     {
-        int mySize = titleText.fontSize;
-        mySize--;
-        titleText.fontSize = mySize;
+        titleText.fontSize--;
     }
 
     public void titleGrow()
     {
-        int mySize = titleText.fontSize;
-        mySize++;
-        titleText.fontSize = mySize;
+        titleText.fontSize++;
     }
 
     public void textShrink()
     {
-        int mySize = textText.fontSize;
-        mySize--;
-        textText.fontSize = mySize;
+        textText.fontSize--;
     }
 
     public void textGrow()
     {
-        int mySize = textText.fontSize;
-        mySize++;
-        textText.fontSize = mySize;
+        textText.fontSize++;
     }
 
     public void textReset()
@@ -599,10 +591,8 @@ public class CameraControlScript : MonoBehaviour {
         PlayerPrefs.SetFloat("textY", myTextPosition.y);
         PlayerPrefs.SetFloat("textZ", myTextPosition.z);
 
-        int myFontSize = titleText.fontSize;
-        PlayerPrefs.SetInt("titleF", myFontSize);
-        myFontSize = textText.fontSize;
-        PlayerPrefs.SetInt("textF", myFontSize);
+        PlayerPrefs.SetInt("titleF", titleText.fontSize);
+        PlayerPrefs.SetInt("textF", textText.fontSize);
 
         int myColor = int.Parse(titleRvalue.text);
         int myG = int.Parse(titleGvalue.text);
