@@ -594,27 +594,27 @@ public class CameraControlScript : MonoBehaviour {
         PlayerPrefs.SetInt("titleF", titleText.fontSize);
         PlayerPrefs.SetInt("textF", textText.fontSize);
 
-        int myColor = int.Parse(titleRvalue.text);
+        int myR = int.Parse(titleRvalue.text);
         int myG = int.Parse(titleGvalue.text);
         int myB = int.Parse(titleBvalue.text);
 
-        PlayerPrefs.SetInt("titleR", myColor);
+        PlayerPrefs.SetInt("titleR", myR);
         PlayerPrefs.SetInt("titleG", myG);
         PlayerPrefs.SetInt("titleB", myB);
 
-        myColor = int.Parse(textRvalue.text);
+        myR = int.Parse(textRvalue.text);
         myG = int.Parse(textGvalue.text);
         myB = int.Parse(textBvalue.text);
 
-        PlayerPrefs.SetInt("textR", myColor);
+        PlayerPrefs.SetInt("textR", myR);
         PlayerPrefs.SetInt("textG", myG);
         PlayerPrefs.SetInt("textB", myB);
 
-        myColor = int.Parse(specialRvalue.text);
+        myR = int.Parse(specialRvalue.text);
         myG = int.Parse(specialGvalue.text);
         myB = int.Parse(specialBvalue.text);
 
-        PlayerPrefs.SetInt("specialR", myColor);
+        PlayerPrefs.SetInt("specialR", myR);
         PlayerPrefs.SetInt("specialG", myG);
         PlayerPrefs.SetInt("specialB", myB);
 
